@@ -78,6 +78,7 @@ public class enemyCtrl : MonoBehaviour
             else
             {
                 imghealth.fillAmount = 0;
+                StartCoroutine(wingame());
 
             }
 
@@ -233,9 +234,8 @@ public class enemyCtrl : MonoBehaviour
             SoundManager.instance.Play("lose");
             yield return new WaitForSeconds(3.5f);
             FindObjectOfType<UiManager>().losepanel.SetActive(true);
+            ADManager._instance.showInsert();
         }
-
-        ADManager._instance.showInsert();
 
     }
 }

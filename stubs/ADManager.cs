@@ -1,10 +1,12 @@
-// Stands in for the ad service: it shows no ads, and a rewarded video counts as watched.
+// Stands in for the ad service: it shows no ads but counts the interstitials asked, and a rewarded
+// video counts as watched.
 using System;
 using UnityEngine;
 
 public class ADManager : MonoBehaviour
 {
     public static ADManager _instance;
+    public int inserts;
 
     void Awake()
     {
@@ -18,5 +20,6 @@ public class ADManager : MonoBehaviour
 
     public void showInsert()
     {
+        inserts++;
     }
 }

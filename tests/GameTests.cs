@@ -67,6 +67,10 @@ public class GameTests
         Assert.InRange(gamemanager.instance.getcoin(), 1100, 2099);
         Assert.Equal("dance", enemy.mnplayer.GetComponent<Animator>().state);
         Assert.True(System.Array.Find(SoundManager.instance.sounds, sound => sound.name == "win").isPlaying);
+        start();
+        enemy.gameObject.GetComponent<Collider>().isTrigger = false;
+        game.press("btnstartgame");
+        Assert.True(ui.winpanel.activeSelf);
     }
 
     [Fact]
@@ -76,6 +80,7 @@ public class GameTests
         game.press("btnstartgame");
         Assert.True(ui.losepanel.activeSelf);
         Assert.Equal("die", enemy.mnplayer.GetComponent<Animator>().state);
+        Assert.Equal(1, ADManager._instance.inserts);
     }
 
     [Fact]
