@@ -69,11 +69,11 @@ public class enemyCtrl : MonoBehaviour
             // Health can go below zero; only the bar's fill is clamped to 0.
             health -= waepondamage;
 
-            float fillamout = health / mainhealth;
+            float fillamount = health / mainhealth;
 
-            if (fillamout > 0)
+            if (fillamount > 0)
             {
-                imghealth.fillAmount = fillamout;
+                imghealth.fillAmount = fillamount;
             }
             else
             {
@@ -160,12 +160,12 @@ public class enemyCtrl : MonoBehaviour
         {
             health -= waepondamage;
 
-            float fillamout = health / mainhealth;
+            float fillamount = health / mainhealth;
 
 
-            if (fillamout > 0)
+            if (fillamount > 0)
             {
-                imghealth.fillAmount = fillamout;
+                imghealth.fillAmount = fillamount;
             }
             else
             {
